@@ -1,0 +1,75 @@
+using UnityEngine;
+
+// 
+// CompleteObject
+//
+
+public class CompleteObject : MonoBehaviour
+{
+    GameObject comleteObj = null;
+    GameObject newObj00 = null;
+    GameObject newObjCOM = null;
+
+    GameObject objNew = null;
+    GameObject objLavel = null;
+
+    // Use this for initialization
+    void Start()
+    {
+
+        string name = "comp_00";
+        Vector3 pos = new Vector3(0, 0, 0);  // 背景
+        comleteObj = StartGame.makeNewBaseObj(pos, name);
+
+        Sys.newAnimeParam newPara = new Sys.newAnimeParam();
+        newPara.pat = 1;
+        newPara.mvType = 1;
+
+        // BACK
+        newObj00 = StartGame.makeNewObj(23, "prefab_black", comleteObj.transform, newPara);
+        newObj00.gameObject.transform.localScale = new Vector3(StartGame.wcx, StartGame.wcy);
+        newObj00.gameObject.transform.localPosition = new Vector3(0, 0, 0.030f); // background
+
+        // コンプリート
+
+        newObjCOM = StartGame.makeNewObj(21, "prefab_complete", comleteObj.transform, newPara);
+        newObjCOM.gameObject.transform.localPosition = new Vector3(0, 0, 0.020f);
+        newObjCOM.gameObject.transform.localScale = new Vector3(1, 1, 1);
+
+        StartGame.SoundOff(0);
+        StartGame.SoundOn(1, false);
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (comleteObj != null && false == StartGame.isNewAnimeCharAnim(newObjCOM))
+        {
+            chgAnime(0, 0);
+        }
+    }
+
+    public void setActive(bool flag)
+    {
+        if (comleteObj != null)
+        {
+            comleteObj.SetActive(flag);
+        }
+    }
+
+    public void chgAnime(int pat, int loop)
+    {
+        Sys.newAnimeParam newPara = new Sys.newAnimeParam();
+        newPara.pat = pat;
+        newPara.mvType = loop;
+        StartGame.chgNewAnimeCharAnim(newObjCOM, newPara);
+    }
+
+    public void resume()
+    {
+        Destroy(newObj00);
+        Destroy(newObjCOM);
+        Destroy(comleteObj);
+        Destroy(this);
+    }
+}
