@@ -32,6 +32,16 @@ public class JsonMapper
     }
 
     /// <summary>
+    /// Jsonを JsonData に読み込む
+    /// </summary>
+    /// <returns>読込結果</returns>
+    /// <param name="json">Json文字列</param>
+    public static JsonData ToObject (string json)
+    {
+        return LitJson.JsonMapper.ToObject(json);
+    }
+
+    /// <summary>
     /// objをjsonに変換
     /// </summary>
     /// <returns>変換結果</returns>
