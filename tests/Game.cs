@@ -47,6 +47,68 @@ public class Game : IDisposable
 		Host.Tap(p.x, p.y);
 	}
 
+	public static StartGame Start
+	{
+		get { return Named("StartGame").GetComponent<StartGame>(); }
+	}
+
+	static GameObject Named(string name)
+	{
+		foreach (GameObject go in Engine.sceneObjects) if (go.name == name) return go;
+		return null;
+	}
+
+	public static string SpriteOf(string name)
+	{
+		foreach (GameObject go in Engine.sceneObjects)
+		{
+			UISprite sp = go.GetComponent<UISprite>();
+			if (go.name == name && go.activeInHierarchy && sp != null) return sp.spriteName;
+		}
+		return null;
+	}
+
+	public static int Memos(masuObject cell)
+	{
+		int n = 0;
+		foreach (int h in cell.helpNo) if (h > 0) n++;
+		return n;
+	}
+
+	// 空きマスでメモが min 個以上のもの
+	public static masuObject EmptyCell(int min)
+	{
+		foreach (masuObject cell in Start.map) if (cell.No == 0 && Memos(cell) >= min) return cell;
+		return null;
+	}
+
+	public static string Board()
+	{
+		string s = string.Empty;
+		foreach (masuObject cell in Start.map) s += cell.No + ":" + string.Join(",", cell.helpNo) + " ";
+		return s;
+	}
+
+	// 空きマスのメモがすべて候補どおり
+	public static void AssertMemosAreCandidates()
+	{
+		StartGame sg = Start;
+		for (int y = 0; y < 9; y++)
+		{
+			for (int x = 0; x < 9; x++)
+			{
+				if (sg.map[x, y].No != 0) continue;
+				int[] masu = sg.makeHelpNum(x, y);
+				for (int k = 0; k < 9; k++) Assert.Equal(masu[k + 1], sg.map[x, y].helpNo[k]);
+			}
+		}
+	}
+
+	public static string Remaining(int number)
+	{
+		return SpriteOf("number_s" + (number - 1));
+	}
+
 	public void Dispose()
 	{
 		Directory.Delete(saveFolder, true);

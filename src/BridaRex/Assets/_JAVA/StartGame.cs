@@ -2240,7 +2240,7 @@ public class StartGame : MonoBehaviour {
 	{
 		for(int i=0;i<9;i++)
 		{
-			spM [i].spriteName = "nm0";
+			spM [i].spriteName = charaNo[getMode] + "m0";
 		}
 		// 答え
 		if(map[select_x, select_y].No > 0)
