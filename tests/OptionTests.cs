@@ -35,7 +35,7 @@ public class OptionTests : IDisposable
 		Assert.Equal(0, StartGame.getMode);
 		Game.Tap("curStart");
 		Assert.False(Bgm().isPlaying);
-		Assert.StartsWith("a", Game.SpriteOf("number0"));
+		Assert.DoesNotContain("n", Game.SpriteOf("number0"));
 		Assert.DoesNotContain(Host.Show(), line => line.StartsWith("model nchr"));
 		Assert.Contains(Host.Show(), line => line.StartsWith("model chr"));
 	}
