@@ -208,7 +208,7 @@ public static class Sys{
 
             float diff = endx - trpos.x;
             add_x = diff / time;
-            diff = trpos.y - endy;
+            diff = endy - trpos.y;
             add_y = diff / time;
 	    }
 
