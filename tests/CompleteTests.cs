@@ -68,9 +68,7 @@ public class CompleteTests : IDisposable
 		int holes = 0;
 		foreach (masuObject c in Game.Start.map) if (c.No == 0) holes++;
 		Assert.InRange(holes, 9 * StartGame.easyCharaMin[0], 9 * (StartGame.easyCharaMax[0] - 1));
-		masuObject cell = Game.EmptyCell(1);
-		Game.Tap("map" + cell.X + cell.Y);
-		Assert.Equal(new Vector2(StartGame.getMapOffsetX() + cell.X * 84, StartGame.getMapOffsetY() - cell.Y * 84), (Vector2)StartGame.newBaseCursor.transform.localPosition);
+		Game.AssertTakesTaps();
 	}
 
 	[Fact]

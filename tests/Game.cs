@@ -68,18 +68,32 @@ public class Game : IDisposable
 		return null;
 	}
 
-	public static int Memos(masuObject cell)
+	// メモの一番多い空きマス
+	public static masuObject EmptyCell()
 	{
-		int n = 0;
-		foreach (int h in cell.helpNo) if (h > 0) n++;
-		return n;
+		masuObject found = null;
+		int most = 0;
+		foreach (masuObject cell in Start.map)
+		{
+			int memos = Array.FindAll(cell.helpNo, h => h > 0).Length;
+			if (cell.No == 0 && memos > most)
+			{
+				found = cell;
+				most = memos;
+			}
+		}
+		return found;
 	}
 
-	// 空きマスでメモが min 個以上のもの
-	public static masuObject EmptyCell(int min)
+	// 空きマスを選んで、候補でない数字のメモを付ける（マスは空きのまま）
+	public static int Mark(masuObject cell)
 	{
-		foreach (masuObject cell in Start.map) if (cell.No == 0 && Memos(cell) >= min) return cell;
-		return null;
+		int[] masu = Start.makeHelpNum(cell.X, cell.Y);
+		int k = Array.FindIndex(cell.helpNo, h => h == 0);
+		while (cell.helpNo[k] != 0 || masu[k + 1] != 0) k++;
+		Tap("map" + cell.X + cell.Y);
+		Tap("number" + k);
+		return k;
 	}
 
 	public static string Board()
@@ -87,6 +101,22 @@ public class Game : IDisposable
 		string s = string.Empty;
 		foreach (masuObject cell in Start.map) s += cell.No + ":" + string.Join(",", cell.helpNo) + " ";
 		return s;
+	}
+
+	// 盤面の数字（given: 初期値だけ）
+	public static string Numbers(bool given)
+	{
+		string s = string.Empty;
+		foreach (masuObject cell in Start.map) s += !given || cell.InitFlag ? cell.No : 0;
+		return s;
+	}
+
+	// タップを受け付ける：空きマスのタップでカーソルがそこへ動く
+	public static void AssertTakesTaps()
+	{
+		masuObject cell = EmptyCell();
+		Tap("map" + cell.X + cell.Y);
+		Assert.Equal(new Vector2(StartGame.getMapOffsetX() + cell.X * 84, StartGame.getMapOffsetY() - cell.Y * 84), (Vector2)StartGame.newBaseCursor.transform.localPosition);
 	}
 
 	// 空きマスのメモがすべて候補どおり

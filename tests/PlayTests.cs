@@ -69,18 +69,20 @@ public class PlayTests
 		Game.Tap("number" + (given.No % 9));
 		Assert.Equal(board, Game.Board());
 
-		masuObject cell = Game.EmptyCell(2);
+		masuObject cell = Game.EmptyCell();
 		Game.Tap("map" + cell.X + cell.Y);
 		Vector3 cursor = StartGame.newBaseCursor.transform.localPosition;
 		Assert.Equal(new Vector2(StartGame.getMapOffsetX() + cell.X * 84, StartGame.getMapOffsetY() - cell.Y * 84), (Vector2)cursor);
 		for (int i = 0; i < 9; i++) Assert.Equal(prefix + "a" + cell.helpNo[i], Game.SpriteOf("number" + i));
 
-		int first = Array.FindIndex(cell.helpNo, h => h > 0);
-		int last = Array.FindLastIndex(cell.helpNo, h => h > 0);
+		int first = Array.FindIndex(cell.helpNo, h => h == 0);
+		Game.Tap("number" + first);
+		Assert.Equal(first + 1, cell.helpNo[first]);
 		Game.Tap("number" + first);
 		Assert.Equal(0, cell.helpNo[first]);
 		Game.Tap("number" + first);
-		Assert.Equal(first + 1, cell.helpNo[first]);
+		int last = Array.FindLastIndex(cell.helpNo, h => h > 0);
+		first = Array.FindIndex(cell.helpNo, h => h > 0);
 
 		string remaining = Game.Remaining(last + 1);
 		int count = int.Parse(remaining.Substring(remaining.Length - 1));
@@ -101,21 +103,18 @@ public class PlayTests
 		using (new Game())
 		{
 			Game.Tap("curStart");
-			masuObject cell = Game.EmptyCell(3);
-			int first = Array.FindIndex(cell.helpNo, h => h > 0);
-			Game.Tap("map" + cell.X + cell.Y);
-			Game.Tap("number" + first);
-			Assert.Equal(0, cell.helpNo[first]);
+			masuObject cell = Game.EmptyCell();
+			int k = Game.Mark(cell);
+			Assert.Equal(k + 1, cell.helpNo[k]);
 			Assert.Equal(10, StartGame.helps);
 			Game.Tap("bottom_help");
 			Assert.Equal(9, StartGame.helps);
 			Game.AssertMemosAreCandidates();
 
 			StartGame.helps = 0;
-			Game.Tap("map" + cell.X + cell.Y);
-			Game.Tap("number" + first);
+			Game.Mark(cell);
 			Game.Tap("bottom_help");
-			Assert.Equal(0, cell.helpNo[first]);
+			Assert.Equal(k + 1, cell.helpNo[k]);
 			Assert.Equal(0, StartGame.helps);
 		}
 	}
@@ -130,16 +129,19 @@ public class PlayTests
 			Game.Tap("bottom_undo");
 			Assert.Equal(board, Game.Board());
 
-			masuObject cell = Game.EmptyCell(2);
+			masuObject cell = Game.EmptyCell();
+			Game.Mark(cell);
 			int last = Array.FindLastIndex(cell.helpNo, h => h > 0);
 			string remaining = Game.Remaining(last + 1);
-			Game.Tap("map" + cell.X + cell.Y);
-			for (int i = 0; i < last; i++) if (cell.helpNo[i] > 0) Game.Tap("number" + i);
+			for (int i = 0; i < last; i++)
+			{
+				if (cell.helpNo[i] == 0) continue;
+				board = Game.Board();
+				Game.Tap("number" + i);
+			}
 			Assert.Equal(last + 1, cell.No);
 			Game.Tap("bottom_undo");
-			Assert.Equal(0, cell.No);
-			Assert.Equal(2, Game.Memos(cell));
-			Assert.Equal(last + 1, cell.helpNo[last]);
+			Assert.Equal(board, Game.Board());
 			Assert.Equal(remaining, Game.Remaining(last + 1));
 		}
 	}

@@ -113,7 +113,7 @@ public class RuleTests : IDisposable
 	public void UndoRingKeepsTheLast200Changes()
 	{
 		StartGame sg = NewGame();
-		masuObject cell = Game.EmptyCell(1);
+		masuObject cell = Game.EmptyCell();
 		for (int i = 1; i <= 201; i++) sg.setUndo(cell.X, cell.Y, i % 9 + 1, 0, cell.helpNo);
 		sg.bakUndo();
 		Assert.Equal(201 % 9 + 1, cell.No);

@@ -53,15 +53,12 @@ public class SaveTests : IDisposable
 	public void ContinueBringsTheBoardBack()
 	{
 		Game.Tap("curStart");
-		masuObject cell = Game.EmptyCell(3);
-		Game.Tap("map" + cell.X + cell.Y);
-		Game.Tap("number" + Array.FindIndex(cell.helpNo, h => h > 0));
+		masuObject cell = Game.EmptyCell();
+		Game.Mark(cell);
 		Game.Tap("bottom_help");
-		Game.Tap("map" + cell.X + cell.Y);
-		Game.Tap("number" + Array.FindIndex(cell.helpNo, h => h > 0));
+		Game.Mark(cell);
 		string board = Game.Board();
-		string givens = string.Empty;
-		foreach (masuObject c in Game.Start.map) givens += c.InitFlag ? c.No : 0;
+		string givens = Game.Numbers(true);
 		string counts = Counts();
 
 		game.Restart();
@@ -70,9 +67,7 @@ public class SaveTests : IDisposable
 		Assert.Equal(counts, Counts());
 		Game.Tap("bottom_restart");
 		Game.Tap("yes_bottom");
-		string after = string.Empty;
-		foreach (masuObject c in Game.Start.map) after += c.No;
-		Assert.Equal(givens, after);
+		Assert.Equal(givens, Game.Numbers(false));
 	}
 
 	[Fact]

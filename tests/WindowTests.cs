@@ -17,42 +17,29 @@ public class WindowTests : IDisposable
 		game.Dispose();
 	}
 
-	// 何手か打つ：メモを１つ消す
-	static masuObject Play()
+	// 一手打つ：メモを１つ付ける
+	static void Play()
 	{
-		masuObject cell = Game.EmptyCell(3);
-		Game.Tap("map" + cell.X + cell.Y);
-		Game.Tap("number" + Array.FindIndex(cell.helpNo, h => h > 0));
-		return cell;
-	}
-
-	static void AssertTakesTaps()
-	{
-		masuObject cell = Game.EmptyCell(1);
-		Game.Tap("map" + cell.X + cell.Y);
-		Assert.Equal(new Vector2(StartGame.getMapOffsetX() + cell.X * 84, StartGame.getMapOffsetY() - cell.Y * 84), (Vector2)StartGame.newBaseCursor.transform.localPosition);
+		Game.Mark(Game.EmptyCell());
 	}
 
 	[Fact]
 	public void RestartGoesBackToThisPuzzlesGivens()
 	{
-		string givens = string.Empty;
-		foreach (masuObject c in Game.Start.map) givens += c.InitFlag ? c.No : 0;
+		string givens = Game.Numbers(true);
 		StartGame.winPoint = 3;
 		int plays = StartGame.plays;
 		Play();
 		Game.Tap("bottom_restart");
 		Game.Tap("yes_bottom");
-		string after = string.Empty;
-		foreach (masuObject c in Game.Start.map) after += c.No;
-		Assert.Equal(givens, after);
+		Assert.Equal(givens, Game.Numbers(false));
 		Game.AssertMemosAreCandidates();
 		string board = Game.Board();
 		Game.Tap("bottom_undo");
 		Assert.Equal(board, Game.Board());
 		Assert.Equal(plays, StartGame.plays);
 		Assert.Equal(3, StartGame.winPoint);
-		AssertTakesTaps();
+		Game.AssertTakesTaps();
 	}
 
 	[Fact]
@@ -64,7 +51,7 @@ public class WindowTests : IDisposable
 		Assert.Equal(2, StartGame.winPoint);
 		Assert.Equal(2, StartGame.plays);
 		foreach (masuObject c in Game.Start.map) Assert.True(c.InitFlag == (c.No > 0));
-		AssertTakesTaps();
+		Game.AssertTakesTaps();
 	}
 
 	[Fact]
@@ -92,7 +79,7 @@ public class WindowTests : IDisposable
 			Game.Tap("no_bottom");
 			Assert.Null(Game.Find("no_bottom"));
 			Assert.Equal(board, Game.Board());
-			AssertTakesTaps();
+			Game.AssertTakesTaps();
 		}
 	}
 }

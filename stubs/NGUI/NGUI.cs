@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class UIRoot : MonoBehaviour
 {
-	public enum Scaling { Flexible, Constrained, ConstrainedOnMobiles, FixedSize }
+	public enum Scaling { FixedSize }
 
 	public Scaling scalingStyle;
 	public int manualHeight;
@@ -35,7 +35,7 @@ public class UIAtlas : MonoBehaviour
 
 public class UIWidget : MonoBehaviour
 {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+	public enum Pivot { Center, Left }
 
 	public int depth;
 	public int width;
@@ -87,7 +87,7 @@ public class UISprite : UIWidget
 
 public class UILabel : UIWidget
 {
-	public enum Effect { None, Shadow, Outline }
+	public enum Effect { None, Outline }
 
 	public string text;
 	public int fontSize = 16;

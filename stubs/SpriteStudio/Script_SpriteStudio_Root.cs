@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class Script_SpriteStudio_Root : MonoBehaviour
 {
-	public enum PlayStyle { NO_CHANGE, NORMAL, PINGPONG }
+	public enum PlayStyle { NO_CHANGE }
 
 	public string model;
 	bool endless;

@@ -85,9 +85,9 @@ namespace UnityEngine
 
 	public class Font : Object { }
 
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+	public enum FontStyle { Normal }
 
-	public enum TextureFormat { ARGB32, RGBA32 }
+	public enum TextureFormat { ARGB32 }
 
 	public class Texture2D : Object
 	{

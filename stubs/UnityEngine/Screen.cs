@@ -38,7 +38,7 @@ namespace UnityEngine
 		public static float deltaTime { get { return 1f / Application.targetFrameRate; } }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
 	public struct Touch
 	{
@@ -67,7 +67,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum CameraClearFlags { Skybox, Color, Depth, Nothing }
+	public enum CameraClearFlags { Color }
 
 	public sealed class Camera : Behaviour
 	{
