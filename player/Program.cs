@@ -10,7 +10,7 @@ using UnityEngine;
 
 public static class Host
 {
-	public const int FramesPerLine = 60;
+	const int FramesPerLine = 60;
 
 	// シーンのオブジェクトを作り、最初の 60 フレームを進める
 	public static void Start(string saveFolder)

@@ -10,11 +10,6 @@ public class HelperTests
 		Engine.Reset();
 	}
 
-	static void Frames(int n)
-	{
-		for (int i = 0; i < n; i++) Engine.Frame();
-	}
-
 	[Fact]
 	public void StringObjectFadesAndTakesItsText()
 	{
@@ -25,10 +20,10 @@ public class HelperTests
 		so.setFade(Sys.twMode.LOOP, 0f, 1f, 4);
 		int frames = 0;
 		so.setFunc(s => "frame " + ++frames);
-		Frames(4);
+		Host.Frames(4);
 		Assert.Equal(1f, label.color.a, 3);
 		Assert.Equal("frame 4", label.text);
-		Frames(2);
+		Host.Frames(2);
 		Assert.Equal(0.5f, label.color.a, 3);
 	}
 
@@ -54,7 +49,7 @@ public class HelperTests
 		List<string> done = new List<string>();
 		sp.finish((s, t) => done.Add(s + t), "early");
 		Assert.Empty(done);
-		Frames(4);
+		Host.Frames(4);
 		Assert.Equal(0.2f, sp.totalTime, 3);
 		sp.finish((s, t) => done.Add(s + " " + t.ToString("0.00")), "done");
 		Assert.Equal(new[] { "done 0.20" }, done);
