@@ -51,6 +51,11 @@ public class WindowTests : IDisposable
 		Assert.Equal(2, StartGame.winPoint);
 		Assert.Equal(2, StartGame.plays);
 		foreach (masuObject c in Game.Start.map) Assert.True(c.InitFlag == (c.No > 0));
+		// 前の盤のマスは残らない：どのマスにも mapXY はひとつ
+		for (int x = 0; x < 9; x++)
+		{
+			for (int y = 0; y < 9; y++) Assert.Single(Engine.sceneObjects, go => go.name == "map" + x + y);
+		}
 		Game.AssertTakesTaps();
 	}
 

@@ -790,6 +790,7 @@ public class StartGame : MonoBehaviour {
 		{
 			Destroy(map[x, y].obj[j]);
 		}
+		Destroy(map[x, y].spM.gameObject);
 		if(map[x, y].newObj != null)
 		{
 			objDestroy(map[x, y].newObj);
