@@ -87,11 +87,5 @@ namespace UnityEngine
 		{
 			return rnd.Next(min, max);
 		}
-
-		// 最大値を含む
-		public static float Range(float min, float max)
-		{
-			return min + (float)rnd.NextDouble() * (max - min);
-		}
 	}
 }
