@@ -43,7 +43,27 @@ public class PlayTests
 		{
 			Game.Tap("curStart");
 			SelectAndMark("n");
+
+			// 直接入力：数字をマスへ運ぶ（初期値のマスは変わらない）
+			StartGame.inMode = 0;
+			StartGame sg = Game.Start;
+			int n = Array.FindIndex(StartGame.nokoriMap, 1, r => r > 0);
+			masuObject given = null;
+			foreach (masuObject c in sg.map) if (c.InitFlag && c.No != n) given = c;
+			string board = Game.Board();
+			Drop(n, given);
+			Assert.Equal(board, Game.Board());
+			masuObject cell = Game.EmptyCell();
+			Drop(n, cell);
+			Assert.Equal(n, cell.No);
 		}
+	}
+
+	static void Drop(int number, masuObject cell)
+	{
+		Vector3 from = Game.PointOf("number" + (number - 1));
+		Vector3 to = Game.PointOf("map" + cell.X + cell.Y);
+		Host.Drag(from.x, from.y, to.x, to.y);
 	}
 
 	[Fact]

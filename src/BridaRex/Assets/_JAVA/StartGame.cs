@@ -2071,7 +2071,7 @@ public class StartGame : MonoBehaviour {
 						int y1 = Int32.Parse(y);
 						Sys.dLog("touch up x:" + x + " y:" + y + " getnumber=" + getNumber);
 						// 通常のセット
-						if(getNumber > 0 && nokoriMap[getNumber] > 0)
+						if(getNumber > 0 && nokoriMap[getNumber] > 0 && map[x1, y1].InitFlag == false)
 						{
 							setUndo(x1, y1, map[x1, y1].No, getNumber,map[x1, y1].helpNo);
 							mapDestroy(x1, y1);
