@@ -51,9 +51,9 @@ namespace UnityEngine
 				}
 				else
 				{
-					Component c = (Component)obj;
-					c.destroyed = true;
-					c.gameObject.components.Remove(c);
+					Component c = obj as Component;
+					obj.destroyed = true;
+					if (c != null) c.gameObject.components.Remove(c);
 				}
 			}
 			pendingDestroy.Clear();

@@ -54,6 +54,7 @@ public class Fade : MonoBehaviour
     }
     public void changeTexture(Color col)
     {
+        Destroy(tx); // 前のテクスチャを破棄
         tx = new Texture2D(1, 1, TextureFormat.ARGB32, false); // Create new texture
         tx.SetPixel(0, 0, col); // Fill it with the new Color
         tx.Apply();  // Apply all SetPixel calls
