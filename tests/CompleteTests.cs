@@ -32,7 +32,7 @@ public class CompleteTests : IDisposable
 		last.helpNo = new int[9];
 		last.helpNo[answer - 1] = answer;
 		last.helpNo[answer % 9] = answer % 9 + 1;
-		StartGame.mapJasonData = sg.makeSaveData();
+		StartGame.mapJsonData = sg.makeSaveData();
 		Sys.save();
 		game.Restart();
 		Game.Tap("loadStart");
@@ -60,7 +60,7 @@ public class CompleteTests : IDisposable
 		Assert.False(StartGame.isSoundPlaying(0));
 		Assert.Equal("new_clear", StartGame.aS[1].GetComponent<AudioSource>().clip.name);
 		Sys.load();
-		Assert.Equal(string.Empty, StartGame.mapJasonData);
+		Assert.Equal(string.Empty, StartGame.mapJsonData);
 
 		Game.Tap("new");
 		Assert.DoesNotContain(Host.Show(), line => line.StartsWith("model complete"));

@@ -15,14 +15,14 @@ public class SaveTests : IDisposable
 	static string Counts()
 	{
 		return string.Join(",", StartGame.clears, StartGame.plays, StartGame.helps, StartGame.getMode, StartGame.getModeMax,
-			StartGame.inMode, StartGame.soundMode, StartGame.seMode, StartGame.helpMode, StartGame.winPoint, StartGame.mapJasonData);
+			StartGame.inMode, StartGame.soundMode, StartGame.seMode, StartGame.helpMode, StartGame.winPoint, StartGame.mapJsonData);
 	}
 
 	static void SetCounts(int v, string map)
 	{
 		StartGame.clears = StartGame.plays = StartGame.helps = StartGame.getMode = StartGame.getModeMax = v;
 		StartGame.inMode = StartGame.soundMode = StartGame.seMode = StartGame.helpMode = StartGame.winPoint = v;
-		StartGame.mapJasonData = map;
+		StartGame.mapJsonData = map;
 	}
 
 	[Fact]

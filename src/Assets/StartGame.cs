@@ -116,7 +116,7 @@ public class StartGame : MonoBehaviour {
 	public static Color   chk_green_col = new Color(0f, 0.7f, 0f, 0f);
 
 	// save datas
-	public static string mapJasonData = string.Empty;
+	public static string mapJsonData = string.Empty;
 	public static int[]  m0 = new int[81]
 	{
 		7,1,2,9,8,4,3,5,6,
@@ -527,7 +527,7 @@ public class StartGame : MonoBehaviour {
 		setHelpActive(true);
 		//			----	map create
 		Sys.dLog("map make---00000--!!");
-		if(mapJasonData != string.Empty)
+		if(mapJsonData != string.Empty)
 		{
 		}else
 		{
@@ -659,7 +659,7 @@ public class StartGame : MonoBehaviour {
 			undo[i] = new undoObject();
 		}
 		Sys.dLog("map make--3000---!!");
-		if(mapJasonData != string.Empty)
+		if(mapJsonData != string.Empty)
 		{
 			initLoad2Map();
 		}else
@@ -1126,7 +1126,7 @@ public class StartGame : MonoBehaviour {
 	}
 	public void initLoad2Map()
 	{
-		Sys.saveMapData[] saveMapData = JsonMapper.ToObject<Sys.saveMapData[]>(mapJasonData);
+		Sys.saveMapData[] saveMapData = JsonMapper.ToObject<Sys.saveMapData[]>(mapJsonData);
 		map = new masuObject[9, 9];
 		int j=0;
 
@@ -1393,7 +1393,7 @@ public class StartGame : MonoBehaviour {
 		makeHelpObj();
 
 		//			----	map create
-		if(mapJasonData != string.Empty)
+		if(mapJsonData != string.Empty)
 		{
 			clearMap();
 			initLoad2Map();
@@ -1654,7 +1654,7 @@ public class StartGame : MonoBehaviour {
 		{
 			if(capStatus == Sys.gameStatus.START2)
 			{
-				mapJasonData = string.Empty;
+				mapJsonData = string.Empty;
 				Sys.save();
 			}
 			gamePanel.SetActive(true);
@@ -1667,7 +1667,7 @@ public class StartGame : MonoBehaviour {
 				initGameStart();
 			}
 			nendObj = setBanner(gamePanel.transform);
-			mapJasonData = makeSaveData();
+			mapJsonData = makeSaveData();
 			Sys.save();
 			capStatus = Sys.gameStatus.FADEIN;
 			fd.changeTexture(Color.black);
@@ -1761,7 +1761,7 @@ public class StartGame : MonoBehaviour {
 			retNokoriMapData();
 			initNokori();
 			makeNokori();
-			mapJasonData = makeSaveData();
+			mapJsonData = makeSaveData();
 			Sys.save();
 			// banner_set
 			nendObj = setBanner(gamePanel.transform);
@@ -1787,7 +1787,7 @@ public class StartGame : MonoBehaviour {
 			if(objNew.GetComponent<tweenManager>().isCOmplete() == false)
 			{
 				game1Start();
-				mapJasonData = makeSaveData();
+				mapJsonData = makeSaveData();
 				Sys.save();
 				nendObj = setBanner(gamePanel.transform);
 				capStatus = Sys.gameStatus.MOVE;
@@ -2153,7 +2153,7 @@ public class StartGame : MonoBehaviour {
 			if(noneCount == 0 && isComplete == false && save == true)
 			{
 				save = false;
-				mapJasonData = makeSaveData();
+				mapJsonData = makeSaveData();
 				Sys.save();
 				save = true;
 			}
@@ -2232,7 +2232,7 @@ public class StartGame : MonoBehaviour {
 		cursorOff();
 		SoundOff(0);
 		// sevedataを初期化
-		mapJasonData = string.Empty;
+		mapJsonData = string.Empty;
 		Sys.save();
 
 		capStatus = Sys.gameStatus.CLEAR;

@@ -114,7 +114,7 @@ public class config : MonoBehaviour {
 
 
 		//ロード
-		if(StartGame.mapJasonData != string.Empty)
+		if(StartGame.mapJsonData != string.Empty)
 		{
 
 			//ボタン作成
@@ -318,7 +318,7 @@ public class config : MonoBehaviour {
 					StartGame.fd.fadeStart();
 
 					//ゲーム開始なのでmapのセーブデータをリセット
-					StartGame.mapJasonData	= string.Empty;
+					StartGame.mapJsonData	= string.Empty;
 					Sys.save();
 				}
 

@@ -52,7 +52,7 @@ public class help : MonoBehaviour
 		StartGame.buttonScale1(curObj);
 
 		// ロードボタン
-		if(StartGame.mapJasonData != string.Empty){
+		if(StartGame.mapJsonData != string.Empty){
 			loadObj = objManager.makeObject("loadStart", titlePanel.transform);
 			UISprite spL = objManager.makeSprite(loadObj, "CommonUI_btn_restart", StartGame.atlas[0], StartGame.getMapOffsetX()+504, StartGame.getMapOffsetY()-880);
 			spL.depth = 401;
@@ -172,7 +172,7 @@ public class help : MonoBehaviour
 					StartGame.fd.changeTexture(Color.black);
 					StartGame.fd.fadeAdd(move);
 					StartGame.fd.fadeStart();
-					StartGame.mapJasonData = string.Empty;
+					StartGame.mapJsonData = string.Empty;
 					Sys.save();
 				}
 				if(hitObj.Equals("loadStart")){

@@ -26,7 +26,7 @@ public class title : MonoBehaviour
 		// 開始ボタン
 		curObj = makeButton("curStart", "CommonUI_btn_start", StartGame.getMapOffsetX()+168, StartGame.getMapOffsetY()-870);
 		// ロードボタン
-		if(StartGame.mapJasonData != string.Empty){
+		if(StartGame.mapJsonData != string.Empty){
 			loadObj = makeButton("loadStart", "CommonUI_btn_restart", StartGame.getMapOffsetX()+504, StartGame.getMapOffsetY()-870);
 		}
 		// オプションボタン
@@ -95,7 +95,7 @@ public class title : MonoBehaviour
 			if(touchData.status == Sys.touchType.UP){
 				if(hitObj.Equals("curStart")){
 					// 新しく始めるのでmapのセーブデータをリセット
-					StartGame.mapJasonData = string.Empty;
+					StartGame.mapJsonData = string.Empty;
 					Sys.save();
 					push(curObj, Sys.gameStatus.START);
 				}

@@ -648,7 +648,7 @@ public class patAnime{
             d.helpMode = StartGame.helpMode;
             d.winPoint = StartGame.winPoint;
             d.date = dt.ToString();
-            d.mapData = StartGame.mapJasonData;
+            d.mapData = StartGame.mapJsonData;
 
             string s = JsonMapper.ToJson(d);
 			dLog ("save:" + s);
@@ -712,7 +712,7 @@ public class patAnime{
                     StartGame.seMode = (int)jd["seMode"];
                     StartGame.helpMode = (int)jd["helpMode"];
                     StartGame.winPoint = (int)jd["winPoint"];
-                    StartGame.mapJasonData = (string)jd["mapData"];
+                    StartGame.mapJsonData = (string)jd["mapData"];
 
                     dLog ("load:reader ok:" + 900 );
 
@@ -730,7 +730,7 @@ public class patAnime{
                 StartGame.seMode = 25;
                 StartGame.helpMode = 1;
                 StartGame.winPoint = 0;
-                StartGame.mapJasonData = "";
+                StartGame.mapJsonData = "";
       		}
 			
 
