@@ -11,7 +11,7 @@ public class StartGame : MonoBehaviour {
 	public static GameObject[] prefabs = new GameObject[System.Enum.GetNames(typeof(Sys.prefabNum)).Length];
 
 	public static  Texture2D texture;
-	public static  Texture2D musk;
+	public static  Texture2D mask;
 
 	public int str_posY;
 	public static GameObject camera2DObj;
@@ -68,7 +68,7 @@ public class StartGame : MonoBehaviour {
 	public static GameObject[] aS;
 	public UIRoot rt;
 	public static Camera camera;
-	public UICamera uicammera;
+	public UICamera uiCamera;
 	public static GameObject anchor;
 	public static GameObject gamePanel;
 	private title titleObj;
@@ -265,8 +265,7 @@ public class StartGame : MonoBehaviour {
 		camera.nearClipPlane = -10f;
 		camera.farClipPlane  = 10f;
 		camera.depth = 2f;
-		// underdep
-		uicammera = root.AddComponent<UICamera>();
+		uiCamera = root.AddComponent<UICamera>();
 		// make anchor
 		anchor = new GameObject();
 		anchor.name = "anchor";
@@ -309,7 +308,6 @@ public class StartGame : MonoBehaviour {
 		setPlayActive(false);
 		makeHelpObj();
 		setHelpActive(false);
-		// make plug-inm
 		touchData = new Sys.touchData();
 		capStatus = Sys.gameStatus.TITLE;
 	}
@@ -551,8 +549,8 @@ public class StartGame : MonoBehaviour {
 		spr.gameObject.transform.localPosition = new Vector3( -(wcx/2)+400 ,wcy/2-42, 0f);
 		spr.depth = 195;
 		spr.MakePixelPerfect();
-		// map data
-		rewiteMap();
+		// number buttons
+		rewriteNumbers();
 		// create selecter
 		setNewSelecter();
 		setNewSelecter(false);
@@ -1153,9 +1151,9 @@ public class StartGame : MonoBehaviour {
 			}
 		}
 	}
-	public void rewiteMap()
+	public void rewriteNumbers()
 	{
-		destroyMap();
+		destroyNumbers();
 		for (int i = 0; i < 9; i++) {
 			Destroy(objM [i]);
 			objM [i] = objManager.makeObject ("number" + i, gamePanel.transform);
@@ -1175,7 +1173,7 @@ public class StartGame : MonoBehaviour {
 		}
 	}
 	// 盤面を別の破棄
-	public void destroyMap()
+	public void destroyNumbers()
 	{
 		for (int i = 0; i < 9; i++)
 		{
@@ -1411,7 +1409,7 @@ public class StartGame : MonoBehaviour {
 			setHelp();
 		}
 
-		rewiteMap();
+		rewriteNumbers();
 
 		select_x = select_y = 4;
 		setSelectCur();
@@ -1428,7 +1426,7 @@ public class StartGame : MonoBehaviour {
 		SoundOn(0, true);
 
 	}
-	// curorOn
+	// cursorOn
 	public void cursorOn()
 	{
 		if(inMode == 0)
@@ -1644,7 +1642,7 @@ public class StartGame : MonoBehaviour {
 			return;
 		}else if(capStatus == Sys.gameStatus.ANIMEIN)
 		{
-			if(noObj.GetComponent<tweenManager>().isCOmplete() == false)
+			if(noObj.GetComponent<tweenManager>().isMoving() == false)
 			{
 				windowPanel.SetActive(false);
 				capStatus = nextStatus;
@@ -1750,7 +1748,7 @@ public class StartGame : MonoBehaviour {
 		{
 			// 問題をリスタートする
 			initMap();
-			rewiteMap();
+			rewriteNumbers();
 			setHelp();
 			setNumberCur();
 			cursorOn();
@@ -1784,7 +1782,7 @@ public class StartGame : MonoBehaviour {
 		{
 		}else if(capStatus == Sys.gameStatus.CLEAR2)
 		{
-			if(objNew.GetComponent<tweenManager>().isCOmplete() == false)
+			if(objNew.GetComponent<tweenManager>().isMoving() == false)
 			{
 				game1Start();
 				mapJsonData = makeSaveData();
@@ -2222,7 +2220,7 @@ public class StartGame : MonoBehaviour {
 		completeObj.name = "complete_object";
 		completeObj.AddComponent<CompleteObject>();
 		CompleteObject comp = completeObj.GetComponent<CompleteObject>();
-		destroyMap();
+		destroyNumbers();
 		setMapAnime0();
 		addhelps();
 		getHelps();

@@ -17,7 +17,7 @@ public class tweenManager : MonoBehaviour
 	}
 
 	// 動作中：真
-	public bool isCOmplete()
+	public bool isMoving()
 	{
 		return tw.flag;
 	}

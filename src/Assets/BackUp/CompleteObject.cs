@@ -6,12 +6,12 @@ using UnityEngine;
 
 public class CompleteObject : MonoBehaviour
 {
-    GameObject comleteObj = null;
+    GameObject completeObj = null;
     GameObject newObj00 = null;
     GameObject newObjCOM = null;
 
     GameObject objNew = null;
-    GameObject objLavel = null;
+    GameObject objLabel = null;
 
     // Use this for initialization
     void Start()
@@ -19,20 +19,20 @@ public class CompleteObject : MonoBehaviour
 
         string name = "comp_00";
         Vector3 pos = new Vector3(0, 0, 0);  // 背景
-        comleteObj = StartGame.makeNewBaseObj(pos, name);
+        completeObj = StartGame.makeNewBaseObj(pos, name);
 
         Sys.newAnimeParam newPara = new Sys.newAnimeParam();
         newPara.pat = 1;
         newPara.mvType = 1;
 
         // BACK
-        newObj00 = StartGame.makeNewObj(23, "prefab_black", comleteObj.transform, newPara);
+        newObj00 = StartGame.makeNewObj(23, "prefab_black", completeObj.transform, newPara);
         newObj00.gameObject.transform.localScale = new Vector3(StartGame.wcx, StartGame.wcy);
         newObj00.gameObject.transform.localPosition = new Vector3(0, 0, 0.030f); // background
 
         // コンプリート
 
-        newObjCOM = StartGame.makeNewObj(21, "prefab_complete", comleteObj.transform, newPara);
+        newObjCOM = StartGame.makeNewObj(21, "prefab_complete", completeObj.transform, newPara);
         newObjCOM.gameObject.transform.localPosition = new Vector3(0, 0, 0.020f);
         newObjCOM.gameObject.transform.localScale = new Vector3(1, 1, 1);
 
@@ -43,7 +43,7 @@ public class CompleteObject : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (comleteObj != null && false == StartGame.isNewAnimeCharAnim(newObjCOM))
+        if (completeObj != null && false == StartGame.isNewAnimeCharAnim(newObjCOM))
         {
             chgAnime(0, 0);
         }
@@ -51,9 +51,9 @@ public class CompleteObject : MonoBehaviour
 
     public void setActive(bool flag)
     {
-        if (comleteObj != null)
+        if (completeObj != null)
         {
-            comleteObj.SetActive(flag);
+            completeObj.SetActive(flag);
         }
     }
 
@@ -69,7 +69,7 @@ public class CompleteObject : MonoBehaviour
     {
         Destroy(newObj00);
         Destroy(newObjCOM);
-        Destroy(comleteObj);
+        Destroy(completeObj);
         Destroy(this);
     }
 }
