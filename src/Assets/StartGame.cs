@@ -426,7 +426,7 @@ public class StartGame : MonoBehaviour {
 		spC.depth = 500;
 		UISpriteData sprData  = spC.GetAtlasSprite();
 		BoxCollider2D bc = curObj.AddComponent<BoxCollider2D>();
-		bc.size = new Vector2( (float)sprData.width, (float)sprData.height );
+		bc.size = new Vector2( sprData.width, sprData.height );
 	}
 	public static bool isMoji()
 	{
@@ -434,8 +434,7 @@ public class StartGame : MonoBehaviour {
 	}
 	public static GameObject makeNewChar(int no)
 	{
-		GameObject obj = Instantiate(prefabs[no]) as GameObject;
-		return obj;
+		return Instantiate(prefabs[no]) as GameObject;
 	}
 	public static void objDestroy(GameObject obj)
 	{
@@ -469,7 +468,6 @@ public class StartGame : MonoBehaviour {
 	}
 	public int getEasy()
 	{
-		int Ret = 0;
 		for(int i=0;i<easyPoint.Length;i++)
 		{
 			if(winPoint <= easyPoint[i])
@@ -477,7 +475,7 @@ public class StartGame : MonoBehaviour {
 				return i;
 			}
 		}
-		return Ret;
+		return 0;
 	}
 	public void addPlays()
 	{
@@ -492,10 +490,7 @@ public class StartGame : MonoBehaviour {
 	// button check
 	public string button_str()
 	{
-		string Ret = string.Empty;
-
-
-		return Ret;
+		return string.Empty;
 	}
 	// 2D SSカメラを作成する
 	public void setSSCamera()
@@ -504,7 +499,7 @@ public class StartGame : MonoBehaviour {
 		string assetPath = "Camera2D Pixel (1080p)";
 		if(camera2DObj == null)
 		{
-			camera2DObj = Instantiate((GameObject)Resources.Load("models/" + assetPath))as GameObject;
+			camera2DObj = Instantiate(Resources.Load("models/" + assetPath))as GameObject;
 			camera2DObj.transform.localScale = new Vector3(cam_x, cam_x, cam_x);
 			camera2DObj.transform.localPosition = new Vector3(0, 0, 0);
 			// Viewだけの時は1
@@ -559,9 +554,9 @@ public class StartGame : MonoBehaviour {
 		// create nokori null
 		makeNokori();
         //back image
-        for (int i=0;i<Mathf.Ceil((float)(wcy/177))+2;i++)
+        for (int i=0;i<Mathf.Ceil(wcy/177)+2;i++)
         {
-            for (int j=0;j<Mathf.Ceil((float)(wcx/162))+2;j++)
+            for (int j=0;j<Mathf.Ceil(wcx/162)+2;j++)
             {
                 GameObject objBack = objManager.makeObject ("background" , panelM.transform);
 		        UISprite objBack1  = objManager.makeSprite (objBack, "GameUI_bg0", atlas[0], 0, 0);
@@ -577,7 +572,7 @@ public class StartGame : MonoBehaviour {
 		objBtm1.depth = 600;
 		UISpriteData sprData  = objBtm1.GetAtlasSprite();
 		BoxCollider2D bc = objNew.AddComponent<BoxCollider2D>();
-		bc.size = new Vector2( (float)sprData.width, (float)sprData.height );
+		bc.size = new Vector2( sprData.width, sprData.height );
 		buttonScale1(objNew);
 		GameObject lbl = objManager.makeObject ("newLabel", gamePanel.transform);
 		UILabel     lbl1 = objManager.makeLabel(lbl,".");
@@ -603,7 +598,7 @@ public class StartGame : MonoBehaviour {
 		objBtm.depth = 490;
 		UISpriteData sprDatah  = objBtm.GetAtlasSprite();
 		BoxCollider2D bch = objHelp.AddComponent<BoxCollider2D>();
-		bch.size = new Vector2( (float)sprDatah.width, (float)sprDatah.height );
+		bch.size = new Vector2( sprDatah.width, sprDatah.height );
 		buttonScale(objHelp);
 		// bottom undo
 		objUndo = objManager.makeObject ("bottom_undo" , gamePanel.transform);
@@ -613,7 +608,7 @@ public class StartGame : MonoBehaviour {
 		objBtm1a.depth = 490;
 		UISpriteData sprData1  = objBtm1a.GetAtlasSprite();
 		BoxCollider2D bc1a = objUndo.AddComponent<BoxCollider2D>();
-		bc1a.size = new Vector2( (float)sprData1.width, (float)sprData1.height );
+		bc1a.size = new Vector2( sprData1.width, sprData1.height );
 		buttonScale(objUndo);
 		// bottom restart
 		objRestart = objManager.makeObject ("bottom_restart" , gamePanel.transform);
@@ -623,7 +618,7 @@ public class StartGame : MonoBehaviour {
 		objBtm2.depth = 490;
 		UISpriteData sprData2  = objBtm2.GetAtlasSprite();
 		BoxCollider2D bc2 = objRestart.AddComponent<BoxCollider2D>();
-		bc2.size = new Vector2( (float)sprData2.width, (float)sprData2.height );
+		bc2.size = new Vector2( sprData2.width, sprData2.height );
 		buttonScale(objRestart);
 		// bottom init
 		objCancel = objManager.makeObject ("bottom_cancel" , gamePanel.transform);
@@ -633,7 +628,7 @@ public class StartGame : MonoBehaviour {
 		objBtm3.depth = 490;
 		UISpriteData sprData3  = objBtm3.GetAtlasSprite();
 		BoxCollider2D bc3 = objCancel.AddComponent<BoxCollider2D>();
-		bc3.size = new Vector2( (float)sprData3.width, (float)sprData3.height );
+		bc3.size = new Vector2( sprData3.width, sprData3.height );
 		buttonScale(objCancel);
 		// bottom config
 		objConfig = objManager.makeObject ("bottom_config" , gamePanel.transform);
@@ -643,7 +638,7 @@ public class StartGame : MonoBehaviour {
 		objBtm4.MakePixelPerfect();
 		UISpriteData sprData4  = objBtm4.GetAtlasSprite();
 		BoxCollider2D bc4 = objConfig.AddComponent<BoxCollider2D>();
-		bc4.size = new Vector2( (float)sprData4.width, (float)sprData4.height );
+		bc4.size = new Vector2( sprData4.width, sprData4.height );
 		buttonScale1(objConfig);
 
 		Sys.dLog("map make--11111---!!");
@@ -693,7 +688,7 @@ public class StartGame : MonoBehaviour {
 		sa.pat = 1;
 		sa.mvType = 0;
 		blackObj = makeNewObj(23, "prefab_black", windowPanel.transform, sa);
-		blackObj.gameObject.transform.localScale = new Vector3( (float)wcx, (float)wcy, 0f);
+		blackObj.gameObject.transform.localScale = new Vector3( wcx, wcy, 0f);
 		newPanelObj = makeNewObj(22, "prefab_win", windowPanel.transform, sa);
 		mesObj  = objManager.makeObject("mesObj",windowPanel.transform);
 		mesObj.transform.localScale = new Vector3( 1f, 1f, 1f);
@@ -712,7 +707,7 @@ public class StartGame : MonoBehaviour {
 		yesBtm.depth = 513;
 		UISpriteData sprPackYes  = yesBtm.GetAtlasSprite();
 		BoxCollider2D bcYes = yesObj.AddComponent<BoxCollider2D>();
-		bcYes.size = new Vector2( (float)sprPackYes.width, (float)sprPackYes.height );
+		bcYes.size = new Vector2( sprPackYes.width, sprPackYes.height );
 		buttonScale1(yesObj);
 		// no button
 		noObj = objManager.makeObject ("no_bottom" , windowPanel.transform);
@@ -722,20 +717,18 @@ public class StartGame : MonoBehaviour {
 		noBtm.depth = 514;
 		UISpriteData sprPackNo  = noBtm.GetAtlasSprite();
 		BoxCollider2D bcNo = noObj.AddComponent<BoxCollider2D>();
-		bcNo.size = new Vector2( (float)sprPackNo.width, (float)sprPackNo.height );
+		bcNo.size = new Vector2( sprPackNo.width, sprPackNo.height );
 		buttonScale1(noObj);
 		// ことき非表示
 		windowPanel.SetActive(false);
 	}
 	public static int getMapOffsetX()
 	{
-		int Ret = -(wcx/2)+64;
-		return Ret;
+		return -(wcx/2)+64;
 	}
 	public static int getMapOffsetY()
 	{
-		int Ret = (wcy/2)-142;
-		return Ret;
+		return (wcy/2)-142;
 	}
 
 	// button scale
@@ -828,8 +821,8 @@ public class StartGame : MonoBehaviour {
     }
     public bool isBlockNum(int x0, int y0) {
 		// ブロックの中のNO重複が無いか
-		int dx= (int)(x0/3);
-		int dy = (int)(y0/3);
+		int dx= x0/3;
+		int dy = y0/3;
 		// その９ブロックの１行目
 		for(int j=0;j<3;j++)
 		{
@@ -871,8 +864,8 @@ public class StartGame : MonoBehaviour {
 	}
 	public int[] getBlockNum(int x0, int y0, int[] masu) {
 		// ブロックの中のNO重複が無いか
-		int dx= (int)(x0/3);
-		int dy = (int)(y0/3);
+		int dx= x0/3;
+		int dy = y0/3;
 		// その９ブロックの１行目
 		for(int j=0;j<3;j++)
 		{
@@ -1162,7 +1155,7 @@ public class StartGame : MonoBehaviour {
 			spM [i].depth = 490;
 			UISpriteData sprData  = spM [i].GetAtlasSprite();
 			BoxCollider2D bc = objM [i].AddComponent<BoxCollider2D>();
-			bc.size = new Vector2( (float)sprData.width, (float)sprData.height );
+			bc.size = new Vector2( sprData.width, sprData.height );
 			UISprite objBtnf = objManager.makeSprite (objM [i], "GameUI_base0_btn_chrfrm0_0", atlas[0], 0, 0);
 			objBtnf.gameObject.transform.localPosition = new Vector3(getMapOffsetX()+i*84,getMapOffsetY()-38-756, 5f);
 			objBtnf.depth = 489;
@@ -2181,7 +2174,7 @@ public class StartGame : MonoBehaviour {
 			if(aS[i] != null)
 			{
 				AudioSource aud = aS[i].GetComponent<AudioSource>();
-				aud.volume = (float)soundMode/100f;
+				aud.volume = soundMode/100f;
 			}
 		}
 	}
@@ -2205,7 +2198,7 @@ public class StartGame : MonoBehaviour {
 		} else
 		{
 			AudioSource aud = aS[no].GetComponent<AudioSource>();
-			aud.volume = (float)soundMode/100f;
+			aud.volume = soundMode/100f;
 			aud.Play();
 		}
         return true;
@@ -2352,7 +2345,7 @@ public class StartGame : MonoBehaviour {
 	private string checkPoint()
 	{
 		string Ret = string.Empty;
-		ckp = (Vector2)Camera.main.ScreenToWorldPoint (Input.mousePosition);
+		ckp = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 		int count = Physics2D.OverlapPointNonAlloc(ckp, hits);
 		while (count-- > 0) {
 			GameObject obj = hits [count].gameObject;

@@ -486,7 +486,7 @@ public class config : MonoBehaviour {
 
 						StartGame.soundMode	= (int)( ( xx - sound_x ) * 100 / dataSound.width );						
 
-						makeSoundIconMove( (float)xx );
+						makeSoundIconMove( xx );
 						
 						Sys.save();
 						Sys.dLog("xx:"+StartGame.soundMode.ToString());
@@ -511,7 +511,7 @@ public class config : MonoBehaviour {
 
 						StartGame.seMode	= (int)( ( xx - se_x ) * 100 / dataSe.width );						
 
-						makeSeIconMove( (float)xx );
+						makeSeIconMove( xx );
 
 						Sys.dLog("xx:"+StartGame.seMode.ToString());
 
@@ -766,7 +766,7 @@ public class config : MonoBehaviour {
 
 		//initial position
 		soundModeSp[ii].gameObject.transform.localPosition = 
-			new Vector3( (float)def_sound_pos_x , (float)def_sound_pos_y , 0f );
+			new Vector3( def_sound_pos_x , def_sound_pos_y , 0f );
 	
 
 		//スライダーを作る
@@ -782,7 +782,7 @@ public class config : MonoBehaviour {
 		soundModeSp[ii].depth			= 401;
 		sound_x	= def_sound_pos_x-dataSound.width/2;
 
-		makeSoundIconMove( (float)(sound_x + StartGame.soundMode * dataSound.width / 100) );
+		makeSoundIconMove( sound_x + StartGame.soundMode * dataSound.width / 100 );
 
 	}
 
@@ -795,7 +795,7 @@ public class config : MonoBehaviour {
 
 		//initial position
 		soundModeSp[ii].gameObject.transform.localPosition 
-			= new Vector3( xx , (float)def_sound_pos_y , 0 );
+			= new Vector3( xx , def_sound_pos_y , 0 );
 
 	}
 
@@ -833,7 +833,7 @@ public class config : MonoBehaviour {
 
 		//initial position
 		seModeSp[ii].gameObject.transform.localPosition = 
-			new Vector3( (float)def_se_pos_x , (float)def_se_pos_y , 0 );
+			new Vector3( def_se_pos_x , def_se_pos_y , 0 );
 		
 		
 		ii	= 1;
@@ -850,7 +850,7 @@ public class config : MonoBehaviour {
 		se_x	= def_se_pos_x-dataSe.width/2;
 
 
-		makeSeIconMove( (float)(se_x + StartGame.seMode * dataSe.width / 100) );
+		makeSeIconMove( se_x + StartGame.seMode * dataSe.width / 100 );
 		
 	}
 	
@@ -863,7 +863,7 @@ public class config : MonoBehaviour {
 
 		//initial position
 		seModeSp[ii].gameObject.transform.localPosition 
-			= new Vector3( xx , (float)def_se_pos_y , 5f );
+			= new Vector3( xx , def_se_pos_y , 5f );
 		
 	}
 

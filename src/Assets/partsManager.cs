@@ -28,8 +28,7 @@ public class partsManager<Type> {
 
 	public bool isKey(string name)
 	{
-		bool ans = list.ContainsKey (name);
-		return ans;
+		return list.ContainsKey (name);
 	}
 
 	/// <summary>

@@ -73,7 +73,7 @@ public class stringObject : MonoBehaviour
 	/// </summary>
 	/// <param name="v">座標</param>
 	public void setPos(Vector3 v){
-		((UnityEngine.Component)lb).transform.localPosition = v;
+		lb.transform.localPosition = v;
 	}
 	/// <summary>
 	/// フォントスタイル
