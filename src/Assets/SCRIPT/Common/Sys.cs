@@ -491,8 +491,6 @@ public class patAnime{
     // 暗号化
     private static string EncryptRJ256(string prm_key, string prm_iv, string prm_text_to_encrypt)
     {
-        string sSourceData = prm_text_to_encrypt;
-
         RijndaelManaged RijndaelCipher = new RijndaelManaged();
 
         RijndaelCipher.Padding = PaddingMode.Zeros;
@@ -500,19 +498,19 @@ public class patAnime{
         RijndaelCipher.KeySize = 256;
         RijndaelCipher.BlockSize = 256;
 
-        byte[] EncryptedData, IntegerInvalue;
+        byte[] EncryptedData, SourceArray;
 
         Byte[] KeyArray = new byte[0];
-        Byte[] InvalueArray = new byte[0];
+        Byte[] IVArray = new byte[0];
         KeyArray = System.Text.Encoding.UTF8.GetBytes(prm_key);
-        InvalueArray = System.Text.Encoding.UTF8.GetBytes(prm_iv);
+        IVArray = System.Text.Encoding.UTF8.GetBytes(prm_iv);
 
-        ICryptoTransform Encryptor = RijndaelCipher.CreateEncryptor(KeyArray, InvalueArray);
+        ICryptoTransform Encryptor = RijndaelCipher.CreateEncryptor(KeyArray, IVArray);
         MemoryStream memoryStream = new MemoryStream();
         CryptoStream cryptoStream = new CryptoStream(memoryStream, Encryptor, CryptoStreamMode.Write);
 
-        IntegerInvalue = System.Text.Encoding.UTF8.GetBytes(sSourceData);
-        cryptoStream.Write(IntegerInvalue, 0, IntegerInvalue.Length);
+        SourceArray = System.Text.Encoding.UTF8.GetBytes(prm_text_to_encrypt);
+        cryptoStream.Write(SourceArray, 0, SourceArray.Length);
         cryptoStream.FlushFinalBlock();
 
         EncryptedData = memoryStream.ToArray();
@@ -529,8 +527,6 @@ public class patAnime{
     /// <returns>復号化された文字列</returns>
     private static string DecryptRJ256(string prm_key, string prm_iv, string prm_text_to_decrypt)
     {
-        string sSourceData = prm_text_to_decrypt;
-
         RijndaelManaged RijndaelCipher = new RijndaelManaged();
 
         RijndaelCipher.Padding = PaddingMode.Zeros;
@@ -540,14 +536,14 @@ public class patAnime{
         RijndaelCipher.BlockSize = 256;
 
         Byte[] KeyArray = new byte[0];
-        Byte[] InvalueArray = new byte[0];
+        Byte[] IVArray = new byte[0];
 
         KeyArray = System.Text.Encoding.UTF8.GetBytes(prm_key);
-        InvalueArray = System.Text.Encoding.UTF8.GetBytes(prm_iv);
+        IVArray = System.Text.Encoding.UTF8.GetBytes(prm_iv);
 
-        ICryptoTransform Decryptor = RijndaelCipher.CreateDecryptor(KeyArray, InvalueArray);
+        ICryptoTransform Decryptor = RijndaelCipher.CreateDecryptor(KeyArray, IVArray);
 
-        byte[] EncryptedData = Convert.FromBase64String(sSourceData);
+        byte[] EncryptedData = Convert.FromBase64String(prm_text_to_decrypt);
         // decryptedDataの値が足りない可能性を修正
         byte[] decryptedData = new byte[EncryptedData.Length];
         MemoryStream memoryStream = new MemoryStream(EncryptedData);
@@ -690,7 +686,7 @@ public class patAnime{
 					string s = br.ReadString();
 					br.Close();
 
-					dLog( "load:" + s.ToString() );
+					dLog( "load:" + s );
 
 					// 暗号解読して
 					string secret = DecryptRJ256(sKy,sIV,s);
