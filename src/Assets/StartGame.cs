@@ -321,7 +321,7 @@ public class StartGame : MonoBehaviour {
 			int py = +(wcy/2)-48;
 			clearsObj[i] = objManager.makeObject( "clearsObj"+i, root.transform);
 			clearsSp[i] = objManager.makeSprite(clearsObj[i], "GameUI_base0_topnum_" + i, atlas[0], px, py);
-			clearsSp[i].depth = 198;
+			clearsSp[i].depth = Sys.depth_bg_top_number;
 			clearsSp[i].MakePixelPerfect();
 		}
 		getClears();
@@ -355,7 +355,7 @@ public class StartGame : MonoBehaviour {
 			int py = +(wcy/2)-48;
 			playsObj[i] = objManager.makeObject( "playsObj"+i, root.transform);
 			playsSp[i] = objManager.makeSprite(playsObj[i], "GameUI_base0_topnum_" + i, atlas[0], px, py);
-			playsSp[i].depth = 198;
+			playsSp[i].depth = Sys.depth_bg_top_number;
 			playsSp[i].MakePixelPerfect();
 		}
 		getPlays();
@@ -390,7 +390,7 @@ public class StartGame : MonoBehaviour {
 			int py = +(wcy/2)-48;
 			helpsObj[i] = objManager.makeObject( "helpsObj"+i, root.transform);
 			helpsSp[i] = objManager.makeSprite(helpsObj[i], "GameUI_base0_topnum_" + i, atlas[0], px, py);
-			helpsSp[i].depth = 198;
+			helpsSp[i].depth = Sys.depth_bg_top_number;
 			helpsSp[i].MakePixelPerfect();
 		}
 		getHelps();
@@ -542,7 +542,7 @@ public class StartGame : MonoBehaviour {
         GameObject objTop = objManager.makeObject("topBar", gamePanel.transform);
 		UISprite spr = objManager.makeSprite(objTop, "GameUI_base0_0", atlas[0], 0, 0);
 		spr.gameObject.transform.localPosition = new Vector3( -(wcx/2)+400 ,wcy/2-42, 0f);
-		spr.depth = 195;
+		spr.depth = Sys.depth_bg_top;
 		spr.MakePixelPerfect();
 		// number buttons
 		rewriteNumbers();
@@ -584,7 +584,7 @@ public class StartGame : MonoBehaviour {
 		// back image1
 		GameObject objBack3 = objManager.makeObject ("background" , panelM.transform);
 		UISprite objBack31  = objManager.makeSprite (objBack3, "GameUI_base0_1", atlas[0], getMapOffsetX()+336, getMapOffsetY()-336);
-		objBack31.depth = 200;
+		objBack31.depth = Sys.depth_bg;
 		objBack31.MakePixelPerfect();
 		GameObject objBack4 = objManager.makeObject ("background_wood" , panelM.transform);
 		UISprite objBack41  = objManager.makeSprite (objBack4, "GameUI_base0_2", atlas[0], getMapOffsetX()+336, getMapOffsetY()-756-46-8);
@@ -687,9 +687,9 @@ public class StartGame : MonoBehaviour {
 		Sys.newAnimeParam sa = new Sys.newAnimeParam();
 		sa.pat = 1;
 		sa.mvType = 0;
-		blackObj = makeNewObj(23, "prefab_black", windowPanel.transform, sa);
+		blackObj = makeNewObj((int)Sys.prefabNum.CommonUI_bg_black, "prefab_black", windowPanel.transform, sa);
 		blackObj.gameObject.transform.localScale = new Vector3( wcx, wcy, 0f);
-		newPanelObj = makeNewObj(22, "prefab_win", windowPanel.transform, sa);
+		newPanelObj = makeNewObj((int)Sys.prefabNum.CommonUI_popup0_base, "prefab_win", windowPanel.transform, sa);
 		mesObj  = objManager.makeObject("mesObj",windowPanel.transform);
 		mesObj.transform.localScale = new Vector3( 1f, 1f, 1f);
 		mesLabel    = objManager.makeLabel(mesObj, "プレイが終了しますが\nよろしいですか？");
@@ -698,13 +698,13 @@ public class StartGame : MonoBehaviour {
 		mesLabel.transform.localPosition = new Vector3( 0f, 38, 0f);
 		mesLabel.width  = 500;
 		mesLabel.height = 300;
-		mesLabel.depth  = 512;
+		mesLabel.depth  = Sys.depth_window_mess;
 		mesLabel.color  = new Color(0.1f, 0.1f, 0.1f, 1.0f);
 		yesObj = objManager.makeObject ("yes_bottom" , windowPanel.transform);
 		UISprite yesBtm  =  objManager.makeSprite(yesObj, "CommonUI_popup0_btn_yes", atlas[0], 0, 0);
 		yesBtm.gameObject.transform.localPosition = new Vector3( -115f, -62, 0f);
 		yesObj.gameObject.transform.localScale = new Vector3( 1f, 1f, 1f);
-		yesBtm.depth = 513;
+		yesBtm.depth = Sys.depth_window_btn;
 		UISpriteData sprPackYes  = yesBtm.GetAtlasSprite();
 		BoxCollider2D bcYes = yesObj.AddComponent<BoxCollider2D>();
 		bcYes.size = new Vector2( sprPackYes.width, sprPackYes.height );
@@ -714,7 +714,7 @@ public class StartGame : MonoBehaviour {
 		UISprite noBtm  =  objManager.makeSprite(noObj, "CommonUI_popup0_btn_no", atlas[0], 0, 0);
 		noBtm.gameObject.transform.localPosition = new Vector3( 115f, -62, 0f);
 		noObj.gameObject.transform.localScale = new Vector3( 1f, 1f, 1f);
-		noBtm.depth = 514;
+		noBtm.depth = Sys.depth_window_btn2;
 		UISpriteData sprPackNo  = noBtm.GetAtlasSprite();
 		BoxCollider2D bcNo = noObj.AddComponent<BoxCollider2D>();
 		bcNo.size = new Vector2( sprPackNo.width, sprPackNo.height );
@@ -1492,8 +1492,7 @@ public class StartGame : MonoBehaviour {
 			Sys.newAnimeParam sa = new Sys.newAnimeParam();
 			sa.pat = 0;
 			sa.mvType = 1;
-			int no = 20;
-			newCursor = makeNewObj(no, "cursor", newBaseCursor.transform, sa);
+			newCursor = makeNewObj((int)Sys.prefabNum.cursor, "cursor", newBaseCursor.transform, sa);
 		}
 		Vector3 vec     = new Vector3(getMapOffsetX()+x*84, getMapOffsetY()-y*84, 0.09f);
 		newBaseCursor.transform.localPosition = vec;
@@ -1518,8 +1517,7 @@ public class StartGame : MonoBehaviour {
 			Sys.newAnimeParam sa = new Sys.newAnimeParam();
 			sa.pat = 0;
 			sa.mvType = 1;
-			int no = 20;
-			newSelecter = makeNewObj(no, "selecter", newBaseSelecter.transform, sa);
+			newSelecter = makeNewObj((int)Sys.prefabNum.cursor, "selecter", newBaseSelecter.transform, sa);
 		}
 		Vector3 vec     = new Vector3(getMapOffsetX()+(getNumber-1)*84+20, getMapOffsetY()-38-732, 0f);
 		newBaseSelecter.transform.localPosition = vec;

@@ -159,7 +159,7 @@ public class masuObject {
 					UISprite sp = objManager.makeSprite(obj[cnt], StartGame.charaNo[StartGame.getMode]+"ss"+no, StartGame.atlas[0], 0, 0);
 					sp.gameObject.transform.localPosition = new Vector3(StartGame.getMapOffsetX()+x*84+2+(xx*28)-29, 
 						StartGame.getMapOffsetY()-y*84-(yy*28)+27, 0f);
-					sp.depth = 210;
+					sp.depth = Sys.depth_help_no;
 					sp.MakePixelPerfect();
 
 					cnt++;

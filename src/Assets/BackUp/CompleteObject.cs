@@ -26,13 +26,13 @@ public class CompleteObject : MonoBehaviour
         newPara.mvType = 1;
 
         // BACK
-        newObj00 = StartGame.makeNewObj(23, "prefab_black", completeObj.transform, newPara);
+        newObj00 = StartGame.makeNewObj((int)Sys.prefabNum.CommonUI_bg_black, "prefab_black", completeObj.transform, newPara);
         newObj00.gameObject.transform.localScale = new Vector3(StartGame.wcx, StartGame.wcy);
         newObj00.gameObject.transform.localPosition = new Vector3(0, 0, 0.030f); // background
 
         // コンプリート
 
-        newObjCOM = StartGame.makeNewObj(21, "prefab_complete", completeObj.transform, newPara);
+        newObjCOM = StartGame.makeNewObj((int)Sys.prefabNum.complete, "prefab_complete", completeObj.transform, newPara);
         newObjCOM.gameObject.transform.localPosition = new Vector3(0, 0, 0.020f);
         newObjCOM.gameObject.transform.localScale = new Vector3(1, 1, 1);
 
