@@ -734,7 +734,7 @@ public class StartGame : MonoBehaviour {
 	// button scale
 	public static void buttonScale(GameObject obj)
  	{
-		tweenManager ss = obj.AddComponent<tweenManager>();
+		tweenManager tm = obj.AddComponent<tweenManager>();
 		Sys.tweenData[] td = new Sys.tweenData[2];
 		td [0] = new Sys.tweenData ();
 		td [0].time = 1;
@@ -744,13 +744,13 @@ public class StartGame : MonoBehaviour {
 		td [1].time = 1;
 		td [1].endx = button_scale;
 		td [1].endy = button_scale;
-		ss.set (obj.gameObject.transform, "scale", td, "one");
-		ss.tw.flag = false;
+		tm.set (obj.gameObject.transform, "scale", td, "one");
+		tm.tw.flag = false;
  	}
 
 	public static void buttonScale1(GameObject obj)
  	{
-		tweenManager ss = obj.AddComponent<tweenManager>();
+		tweenManager tm = obj.AddComponent<tweenManager>();
 		Sys.tweenData[] td = new Sys.tweenData[2];
 		td [0] = new Sys.tweenData ();
 		td [0].time = 1;
@@ -760,8 +760,8 @@ public class StartGame : MonoBehaviour {
 		td [1].time = 1;
 		td [1].endx = button_scale1;
 		td [1].endy = button_scale1;
-		ss.set (obj.gameObject.transform, "scale", td, "one");
-		ss.tw.flag = false;
+		tm.set (obj.gameObject.transform, "scale", td, "one");
+		tm.tw.flag = false;
  	}
 
     public void setSelectCur() {

@@ -405,15 +405,15 @@ public class config : MonoBehaviour {
 
 				}
 
-				string	helpMode	=	"helpMode";
-				if ( str.Length == helpMode.Length+1 )
+				string	prefix	=	"helpMode";
+				if ( str.Length == prefix.Length+1 )
 				{
 					
-					string	hstr	= str.Substring( 0 , helpMode.Length );
+					string	hstr	= str.Substring( 0 , prefix.Length );
 					
-					if ( hstr.Equals( helpMode ) )
+					if ( hstr.Equals( prefix ) )
 					{
-						string	noss	= str.Substring( helpMode.Length , 1 );
+						string	noss	= str.Substring( prefix.Length , 1 );
 						int	no	= int.Parse( noss );
 						
 						Sys.dLog(" noss="+no.ToString()+" no="+noss);
@@ -438,16 +438,16 @@ public class config : MonoBehaviour {
 
 				if ( StartGame.helpMode == 1 )
 				{
-					helpMode	=	"inMode";
-					if ( str.Length == helpMode.Length+1 )
+					prefix	=	"inMode";
+					if ( str.Length == prefix.Length+1 )
 					{
 						
-						string	hstr	= str.Substring( 0 , helpMode.Length );
+						string	hstr	= str.Substring( 0 , prefix.Length );
 						
-						if ( hstr.Equals( helpMode ) )
+						if ( hstr.Equals( prefix ) )
 						{
 							Singleton<SoundPlayer>.instance.playSE("yes");
-							string	noss	= str.Substring( helpMode.Length , 1 );
+							string	noss	= str.Substring( prefix.Length , 1 );
 							int	no	= int.Parse( noss );
 							
 							Sys.dLog(" noss="+no.ToString()+" no="+noss);
@@ -603,11 +603,11 @@ public class config : MonoBehaviour {
 			charaSp[ii].MakePixelPerfect();
 			
 			//Spriteの大きさから、BoxColliderサイズを計算し、設定
-			UISpriteData	dataSound =  charaSp[ii].GetAtlasSprite();
+			UISpriteData	data =  charaSp[ii].GetAtlasSprite();
 			
 			//BoxCollider2D
 			BoxCollider2D	boxCollider2D	= charaObj[ii].AddComponent<BoxCollider2D>();
-			boxCollider2D.size		= new Vector2( dataSound.width , dataSound.height );
+			boxCollider2D.size		= new Vector2( data.width , data.height );
 
 			//枠の背景を作成
 
@@ -676,11 +676,11 @@ public class config : MonoBehaviour {
 			inModeSp[ii].depth			= 401;
 			
 			//Spriteの大きさから、BoxColliderサイズを計算し、設定
-			UISpriteData	dataSound =  inModeSp[ii].GetAtlasSprite();
+			UISpriteData	data =  inModeSp[ii].GetAtlasSprite();
 
 			//BoxCollider2D
 			BoxCollider2D	boxCollider2D	= inModeObj[ii].AddComponent<BoxCollider2D>();
-			boxCollider2D.size		= new Vector2( dataSound.width , dataSound.height );
+			boxCollider2D.size		= new Vector2( data.width , data.height );
 
 
 		}
